@@ -6,7 +6,6 @@ using System.IO;
 using System.Threading.Tasks;
 using WebComponents.Shared;
 using WebComponents.Models;
-using BlazorInputFile;
 
 namespace WebComponents
 {
