@@ -62,7 +62,7 @@ namespace WebComponents
                     }
                     else
                     {
-                        builder.AddAttribute(33, "class", "btn btn-small bg-lightblue");
+                        builder.AddAttribute(32, "class", "btn btn-small bg-lightblue");
                     }
                     // Capturing the foreach variable gives each button its own page number.
                     builder.AddAttribute(34, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, e => onPage(pageNum)));
