@@ -115,7 +115,7 @@ namespace WebComponents
 			builder.AddAttribute(sequence + 5, "multiple", "multiple");
 			builder.AddAttribute(sequence + 6, "style", "width:100%");
 			builder.AddAttribute(sequence + 7, "data-dropdown-css-class", "select2-primary dropdownlistfont");
-			builder.AddAttribute(sequence + 8, "value", (object)_values);
+			builder.AddAttribute(sequence + 8, "value", BindConverter.FormatValue(_values.ToArray()));
 			builder.AddMarkupContent(sequence + 9, "\r\n");
 
 			foreach (var option in DataSource)

@@ -51,6 +51,7 @@ namespace WebComponents.Tests
 
             cut.InvokeAsync(() => cut.Instance.Change(new[] { "1", "3" }));
             Assert.Equal(new[] { 1, 3 }, bound);
+            Assert.Equal("[\"1\", \"3\"]", cut.Find("select").GetAttribute("value"));
             var update = JSInterop.Invocations["select2Component.updateMultiSelectValues"].Last();
             Assert.Equal(select.Id, update.Arguments[0]);
             Assert.Equal(new[] { 1, 3 }, (List<int>)update.Arguments[1]);
