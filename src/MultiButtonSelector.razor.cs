@@ -35,10 +35,12 @@ namespace WebComponents
 			set
 			{
 				BRight = value;
+				// Each assignment drops the suffix first, so a parent passing true again does not
+				// repeat it and false removes it.
+				ButtonDefautClass = ButtonDefautClass.Replace(" float-right", "");
+				ButtonActiveClass = ButtonActiveClass.Replace(" float-right", "");
 				if (value)
 				{
-					// The suffixes are appended every time true is assigned, and they are never
-					// removed when false is assigned later.
 					ButtonDefautClass += " float-right";
 					ButtonActiveClass += " float-right";
 					// The Contains check stops " btn-disable" from being added a second time when

@@ -15,7 +15,7 @@ namespace WebComponents
 	/// Multi-select list of int ids whose rendered select element is driven by the select2Component
 	/// script, which reports changes back through Change.
 	/// </summary>
-	public class MultiSelect : ComponentBase
+	public class MultiSelect : ComponentBase, IDisposable
 	{
 		[Parameter]
 		public List<DropdownListModel> DataSource { get; set; } = new List<DropdownListModel>();
@@ -29,6 +29,14 @@ namespace WebComponents
 		private string Id = "";
 
 		private List<int> _value = new List<int>();
+
+		private DotNetObjectReference<MultiSelect> dotNetReference;
+
+		/// <summary>
+		/// Enabled as last passed to the script. A change swaps the select element, which is then
+		/// set up again.
+		/// </summary>
+		private bool renderedEnabled;
 
 		/// <summary>
 		/// String copy of the selected ids, used as the select element's value and kept in step
@@ -152,9 +160,10 @@ namespace WebComponents
 		protected override async Task OnAfterRenderAsync(bool firstRender)
 		{
 			await base.OnAfterRenderAsync(firstRender);
-			if (firstRender)
+			if (firstRender || Enabled != renderedEnabled)
 			{
-				var dotNetReference = DotNetObjectReference.Create(this);
+				renderedEnabled = Enabled;
+				dotNetReference ??= DotNetObjectReference.Create(this);
 				if (Enabled)
 				{
 					await JSRuntime.InvokeVoidAsync("select2Component.initMultiSelect", new object[] { Id, Enabled, PlaceHolder, _value });
@@ -166,6 +175,11 @@ namespace WebComponents
 				else
 					await JSRuntime.InvokeVoidAsync("select2Component.initMultiSelect", new object[] { Id, Enabled, PlaceHolder, BindingValue });
 			}
+		}
+
+		public void Dispose()
+		{
+			dotNetReference?.Dispose();
 		}
 
 		[JSInvokable("Change_SelectWithFilterBase")]

@@ -10,8 +10,8 @@ using WebComponents.Models;
 namespace WebComponents
 {
 	/// <summary>
-	/// Password text box with a random id; the textBoxComponent script applies MaxLength after the
-	/// first render.
+	/// Password text box with a random id; the textBoxComponent script applies MaxLength after each
+	/// render that brings the box in.
 	/// </summary>
 	public class PasswordInput : ComponentBase
 	{
@@ -51,6 +51,8 @@ namespace WebComponents
 		public bool Enabled { get; set; } = true;
 
 		private string Id { get; set; }
+
+		private bool initialized;
 
 		[Parameter]
 		public string BindingValue
@@ -102,7 +104,7 @@ namespace WebComponents
 		protected override async Task OnAfterRenderAsync(bool firstRender)
 		{
 			await base.OnAfterRenderAsync(firstRender);
-			if (firstRender)
+			if (!initialized)
 			{
 				// Init runs only when enabled, since only then does an element with Id exist.
 				if(Enabled)
@@ -112,6 +114,7 @@ namespace WebComponents
 				}
 				
 			}
+			initialized = Enabled;
 		}
 	}
 }

@@ -152,6 +152,8 @@ namespace WebComponents
             set 
             { 
                 BRight = value;
+                ButtonDefautClass = ButtonDefautClass.Replace(" float-right", "");
+                ButtonActiveClass = ButtonActiveClass.Replace(" float-right", "");
                 if (value)
                 {
                     ButtonDefautClass += " float-right";

@@ -56,6 +56,7 @@ namespace WebComponents
         [Parameter]
         public int Rows { get; set; } = 4;
         private string Id { get; set; }
+        private bool initialized;
         [Parameter]
         public string BindingValue
         {
@@ -87,13 +88,14 @@ namespace WebComponents
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
             await base.OnAfterRenderAsync(firstRender);
-            // The script runs only on the first render and only when the textarea exists; if
-            // Enabled becomes true later, init is never called.
-            if (firstRender && Enabled)
+            // The script runs once for each new textarea: on the first render when enabled, and
+            // again each time Enabled turns true.
+            if (Enabled && !initialized)
             {
                 DotNetObjectReference.Create(this);
                 await this.JSRuntime.InvokeVoidAsync("textAreaComponent.init", Id, MaxLength,Rows);
             }
+            initialized = Enabled;
         }
     }
 }

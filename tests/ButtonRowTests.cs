@@ -76,6 +76,11 @@ namespace WebComponents.Tests
             Assert.Equal("One", Active(status));
             Assert.Equal("One", Active(selector));
             Assert.Equal(1, bound);
+
+            status.Render(ps => ps.Add(p => p.FloatRight, true));
+            Assert.All(status.FindAll("button"), b => Assert.Single(b.ClassList, c => c == "float-right"));
+            status.Render(ps => ps.Add(p => p.FloatRight, false));
+            Assert.All(status.FindAll("button"), b => Assert.DoesNotContain("float-right", b.ClassName));
         }
 
         [Fact]

@@ -61,13 +61,18 @@ namespace WebComponents.Tests
         }
 
         [Fact]
-        public void DisabledSelectIsInitedDisabledWithoutChangeEvents()
+        public void DisabledSelectIsInitedDisabledWithoutChangeEventsUntilEnabled()
         {
             var cut = RenderBound(new List<int> { 1 }, false, v => { });
 
             Assert.True(cut.Find("select").HasAttribute("disabled"));
             Assert.False((bool)JSInterop.VerifyInvoke("select2Component.initMultiSelect").Arguments[1]);
             JSInterop.VerifyNotInvoke("select2Component.onSelect");
+
+            cut.Render(ps => ps.Add(p => p.Enabled, true));
+            Assert.True((bool)JSInterop.VerifyInvoke("select2Component.initMultiSelect", 2)[1].Arguments[1]);
+            JSInterop.VerifyInvoke("select2Component.onSelect");
+            JSInterop.VerifyInvoke("select2Component.onUnselect");
         }
     }
 }

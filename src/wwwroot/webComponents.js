@@ -16,6 +16,8 @@ window.textAreaComponent = {
 
 window.select2Component = {
     initMultiSelect: function (id, enabled, placeholder, values) {
+        // When Enabled changes, Blazor swaps the select but leaves the old select2 box beside it.
+        $(document.getElementById(id)).siblings('.select2-container').remove();
         $(document.getElementById(id)).select2({ placeholder: placeholder, disabled: !enabled }).val(values).trigger('change');
     },
     updateMultiSelectValues: function (id, values) {
