@@ -65,7 +65,7 @@ namespace WebComponents
 				}
 				// Not awaited. Parameters are first set before OnInitialized, so on that first
 				// pass Id is still empty.
-				JSRuntime.InvokeVoidAsync("select2Component.updateMultiSelectValues", new object[] { Id, _value });
+				JSRuntime.InvokeVoidAsync("select2Component.updateMultiSelectValues", Id, _value);
 				BindingValueChanged.InvokeAsync(value);
 				base.StateHasChanged();
 			}
@@ -130,7 +130,7 @@ namespace WebComponents
 			{
 				builder.AddContent(sequence + 10, "            ");
 				builder.OpenElement(sequence + 11, "option");
-				builder.AddAttribute(sequence + 12, "value", (object)option.ValueId);
+				builder.AddAttribute(sequence + 12, "value", option.ValueId);
 				builder.AddMarkupContent(sequence + 13, "\r\n");
 				// Long display texts are cut to 20 characters plus "...", e.g. a 25-character text
 				// becomes 23 characters.
@@ -166,14 +166,14 @@ namespace WebComponents
 				dotNetReference ??= DotNetObjectReference.Create(this);
 				if (Enabled)
 				{
-					await JSRuntime.InvokeVoidAsync("select2Component.initMultiSelect", new object[] { Id, Enabled, PlaceHolder, _value });
+					await JSRuntime.InvokeVoidAsync("select2Component.initMultiSelect", Id, Enabled, PlaceHolder, _value);
 					// Select and unselect both call the same JSInvokable name, which matches the
 					// attribute on Change.
-					await JSRuntime.InvokeVoidAsync("select2Component.onSelect", new object[] { Id, dotNetReference, "Change_SelectWithFilterBase" });
-					await JSRuntime.InvokeVoidAsync("select2Component.onUnselect", new object[] { Id, dotNetReference, "Change_SelectWithFilterBase" });
+					await JSRuntime.InvokeVoidAsync("select2Component.onSelect", Id, dotNetReference, "Change_SelectWithFilterBase");
+					await JSRuntime.InvokeVoidAsync("select2Component.onUnselect", Id, dotNetReference, "Change_SelectWithFilterBase");
 				}
 				else
-					await JSRuntime.InvokeVoidAsync("select2Component.initMultiSelect", new object[] { Id, Enabled, PlaceHolder, BindingValue });
+					await JSRuntime.InvokeVoidAsync("select2Component.initMultiSelect", Id, Enabled, PlaceHolder, BindingValue);
 			}
 		}
 

@@ -84,8 +84,8 @@ namespace WebComponents
 				builder.AddAttribute(3, "type", "password");
 				builder.AddAttribute(4, "class", "form-control form-control-sm " + CssClass);
 				builder.AddAttribute(5, "placeholder", PlaceHolder);
-				builder.AddAttribute(6, "value", BindConverter.FormatValue(BindingValue, culture: null));
-				builder.AddAttribute(7, "onchange", EventCallback.Factory.CreateBinder(this, new Action<string>(newValue => BindingValue = newValue), BindingValue, culture: null));
+				builder.AddAttribute(6, "value", BindConverter.FormatValue(BindingValue));
+				builder.AddAttribute(7, "onchange", EventCallback.Factory.CreateBinder(this, newValue => BindingValue = newValue, BindingValue));
 				// Lets the renderer know that the browser may change value, so the binding is
 				// compared against what was typed.
 				builder.SetUpdatesAttributeName("value");
@@ -110,7 +110,7 @@ namespace WebComponents
 				if(Enabled)
 				{
 					var dotNetReference = DotNetObjectReference.Create(this);
-					await JSRuntime.InvokeVoidAsync("textBoxComponent.init", new object[] { Id, MaxLength });
+					await JSRuntime.InvokeVoidAsync("textBoxComponent.init", Id, MaxLength);
 				}
 				
 			}
