@@ -23,9 +23,6 @@ namespace WebComponents
 		[Inject]
 		private IJSRuntime JSRuntime { get; set; }
 
-		[Inject]
-		private IJSRuntime jsRuntime { get; set; }
-
 		private string Id = "";
 
 		private List<int> _value = new List<int>();
