@@ -127,13 +127,6 @@ namespace WebComponents
             this.StateHasChanged();
         }
 
-        double totalPage()
-        {
-            // With count 0 this gives 0; with perPage 0 the division is by zero and the result is
-            // infinity or NaN.
-            return Math.Ceiling(count / perPage);
-        }
-
         bool isLastPage()
         {
             return perPage * page >= count;
@@ -141,6 +134,8 @@ namespace WebComponents
 
         double totalPages()
         {
+            // With count 0 this gives 0; with perPage 0 the division is by zero and the result is
+            // infinity or NaN.
             return Math.Ceiling(count / perPage);
         }
 
